@@ -48,11 +48,11 @@ public class spawner : MonoBehaviour
         int randomshape = UnityEngine.Random.Range(80, 120);
         newbuttom.GetComponent<RectTransform>().sizeDelta = new Vector2(randomshape, randomshape);
         spawneds.Add(newbuttom);
-        // Once the list passes ten, the object at index 10 is destroyed but its entry stays in the
-        // list.
+        // Once the list passes ten, the oldest is destroyed and dropped from the list.
         if (spawneds.Count > 10)
         {
-            DestroyImmediate(this.spawneds[10]);
+            DestroyImmediate(this.spawneds[0]);
+            this.spawneds.RemoveAt(0);
         }
     }
 }
