@@ -129,6 +129,7 @@ public class GameTests
         Assert.True(oma.GetComponentInChildren<Animator>().GetBool("Attack"));
         Assert.True(miss.isPlaying);
         Assert.InRange(miss.pitch, 0.85f, 1.25f);
+        Assert.NotEqual(1f, miss.pitch);
     }
 
     [Fact]
