@@ -216,7 +216,7 @@ public class PlayerController : MonoBehaviour
 
     void OnCollisionEnter2D(Collision2D collision)
     {
-        if(collision.collider.gameObject.layer == this.groundLayer)
+        if(((1 << collision.collider.gameObject.layer) & this.groundLayer) != 0)
         {
             isGrounded = true;
         }
