@@ -15,13 +15,12 @@ public class EndController : MonoBehaviour
     {
         oma.SetActive(false);
         opa.SetActive(false);
-        // Winner holds the PlayerController.Player index, so 0 shows oma and 1 shows opa; the
-        // default 2 shows neither.
+        // Winner holds the PlayerController.Player index; the default 2 shows neither.
         winner = PlayerPrefs.GetInt("Winner", 2);
-        if (winner == 0)
+        if (winner == (int)PlayerController.Player.OMA)
         {
             oma.SetActive(true);
-        }else if (winner == 1){
+        }else if (winner == (int)PlayerController.Player.OPA){
             opa.SetActive(true);
         }
     }
